@@ -272,7 +272,7 @@ namespace secSqlMng
                 string[] fList = Directory.GetFiles(clsGlobal.appPath, "*.nam");
                 foreach (string s in fList)
                 {
-                    clsGlobal.targetAppName = s.Replace(clsGlobal.appPath + @"\", "");
+                    clsGlobal.targetAppName = s.Replace(clsGlobal.appPath + Path.DirectorySeparatorChar, "");
                     clsGlobal.targetAppName = clsGlobal.targetAppName.Replace(".nam", "");
                 }
                 if (clsGlobal.targetAppName.Length == 0)
