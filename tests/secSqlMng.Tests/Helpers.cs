@@ -26,7 +26,7 @@ namespace secSqlMng.Tests
         public StandIn(params string[] options) : this("mono", options) { }
 
         /// <summary>Starts the stand-in through the given Mono runtime binary.</summary>
-        public StandIn(string runtime, params string[] options)
+        public StandIn(string runtime, string[] options)
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();

@@ -46,7 +46,7 @@ namespace secSqlMng.Tests
             Process.Start("chmod", "+x \"" + runtime + "\"").WaitForExit();
             try
             {
-                using (StandIn server = new StandIn(runtime))
+                using (StandIn server = new StandIn(runtime, new string[0]))
                 {
                     App.Configure(server.Port);
                     var boxes = App.Ui(() => App.Close(App.Open()));
