@@ -20,6 +20,16 @@ namespace Microsoft.SqlServer.Management.Smo.Agent
         public JobCollection Jobs { get { return new JobCollection(this); } }
         public JobScheduleCollection SharedSchedules { get { return new JobScheduleCollection(Server); } }
 
+        /// <summary>The row whose name column matches, compared case-insensitively as the server does; else null.</summary>
+        internal static DataRow Find(DataTable table, string column, string name)
+        {
+            foreach (DataRow row in table.Rows)
+            {
+                if (string.Equals((string)row[column], name, StringComparison.OrdinalIgnoreCase)) return row;
+            }
+            return null;
+        }
+
         public DataTable EnumJobs()
         {
             DataTable jobs = new DataTable();
@@ -41,16 +51,11 @@ namespace Microsoft.SqlServer.Management.Smo.Agent
         {
             get
             {
-                foreach (DataRow row in parent.Server.Msdb("sp_help_job").Rows)
-                {
-                    if (string.Equals((string)row["name"], name, StringComparison.OrdinalIgnoreCase))
-                    {
-                        Job job = new Job(parent, (string)row["name"]);
-                        job.Read(row);
-                        return job;
-                    }
-                }
-                return null;
+                DataRow row = JobServer.Find(parent.Server.Msdb("sp_help_job"), "name", name);
+                if (row == null) return null;
+                Job job = new Job(parent, (string)row["name"]);
+                job.Read(row);
+                return job;
             }
         }
     }
@@ -115,22 +120,17 @@ namespace Microsoft.SqlServer.Management.Smo.Agent
         {
             get
             {
-                foreach (DataRow row in parent.Msdb("sp_help_jobstep").Rows)
+                DataRow row = JobServer.Find(parent.Msdb("sp_help_jobstep"), "step_name", name);
+                if (row == null) return null;
+                return new JobStep(parent, (string)row["step_name"])
                 {
-                    if (string.Equals((string)row["step_name"], name, StringComparison.OrdinalIgnoreCase))
-                    {
-                        return new JobStep(parent, (string)row["step_name"])
-                        {
-                            ID = Convert.ToInt32(row["step_id"]),
-                            DatabaseName = (string)row["database_name"],
-                            Command = (string)row["command"],
-                            OnSuccessAction = (StepCompletionAction)Convert.ToInt32(row["on_success_action"]),
-                            OnSuccessStep = Convert.ToInt32(row["on_success_step_id"]),
-                            OnFailAction = (StepCompletionAction)Convert.ToInt32(row["on_fail_action"])
-                        };
-                    }
-                }
-                return null;
+                    ID = Convert.ToInt32(row["step_id"]),
+                    DatabaseName = (string)row["database_name"],
+                    Command = (string)row["command"],
+                    OnSuccessAction = (StepCompletionAction)Convert.ToInt32(row["on_success_action"]),
+                    OnSuccessStep = Convert.ToInt32(row["on_success_step_id"]),
+                    OnFailAction = (StepCompletionAction)Convert.ToInt32(row["on_fail_action"])
+                };
             }
         }
     }
@@ -170,23 +170,18 @@ namespace Microsoft.SqlServer.Management.Smo.Agent
         {
             get
             {
-                foreach (DataRow row in server.Msdb("sp_help_schedule").Rows)
+                DataRow row = JobServer.Find(server.Msdb("sp_help_schedule"), "schedule_name", name);
+                if (row == null) return null;
+                return new JobSchedule(null, (string)row["schedule_name"])
                 {
-                    if (string.Equals((string)row["schedule_name"], name, StringComparison.OrdinalIgnoreCase))
-                    {
-                        return new JobSchedule(null, (string)row["schedule_name"])
-                        {
-                            FrequencyTypes = (FrequencyTypes)Convert.ToInt32(row["freq_type"]),
-                            FrequencyInterval = Convert.ToInt32(row["freq_interval"]),
-                            FrequencySubDayTypes = (FrequencySubDayTypes)Convert.ToInt32(row["freq_subday_type"]),
-                            FrequencyRecurrenceFactor = Convert.ToInt32(row["freq_recurrence_factor"]),
-                            ActiveStartDate = DateTime.ParseExact((string)row["active_start_date"], "yyyyMMdd", null),
-                            ActiveStartTimeOfDay = ToTime((string)row["active_start_time"]),
-                            ActiveEndTimeOfDay = ToTime((string)row["active_end_time"])
-                        };
-                    }
-                }
-                return null;
+                    FrequencyTypes = (FrequencyTypes)Convert.ToInt32(row["freq_type"]),
+                    FrequencyInterval = Convert.ToInt32(row["freq_interval"]),
+                    FrequencySubDayTypes = (FrequencySubDayTypes)Convert.ToInt32(row["freq_subday_type"]),
+                    FrequencyRecurrenceFactor = Convert.ToInt32(row["freq_recurrence_factor"]),
+                    ActiveStartDate = DateTime.ParseExact((string)row["active_start_date"], "yyyyMMdd", null),
+                    ActiveStartTimeOfDay = ToTime((string)row["active_start_time"]),
+                    ActiveEndTimeOfDay = ToTime((string)row["active_end_time"])
+                };
             }
         }
 

@@ -101,6 +101,10 @@ namespace secSqlMng.Tests
             return boxes;
         }
 
+        /// <summary>Opens the window, runs the body on it and closes it; returns the message boxes.</summary>
+        public static List<string> InWindow(Action<Main> body, DialogResult answer = DialogResult.Yes) =>
+            Ui(() => { Main main = Open(); body(main); Close(main); }, answer);
+
         /// <summary>Opens the main window as the program does, so that Main_Load runs.</summary>
         public static Main Open()
         {

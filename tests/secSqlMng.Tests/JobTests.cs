@@ -17,7 +17,7 @@ namespace secSqlMng.Tests
             {
                 App.Configure(server.Port);
                 string title = null;
-                var boxes = App.Ui(() => { Main main = App.Open(); title = main.Text; App.Close(main); });
+                var boxes = App.InWindow(main => title = main.Text);
                 Assert.Empty(boxes);
                 Assert.Equal($"SQL maintenance  SERVER:127.0.0.1,{server.Port} DB:TestDB", title);
             }
@@ -49,7 +49,7 @@ namespace secSqlMng.Tests
                 using (StandIn server = new StandIn(runtime, new string[0]))
                 {
                     App.Configure(server.Port);
-                    var boxes = App.Ui(() => App.Close(App.Open()));
+                    var boxes = App.InWindow(main => { });
                     Assert.Equal("Application already running!!! ", boxes.First());
                 }
             }
@@ -83,9 +83,8 @@ namespace secSqlMng.Tests
                 saved.MaxRowsToMove = 50;
                 saved.creatJob();
 
-                App.Ui(() =>
+                App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     Assert.True(App.Get<CheckBox>(main, "checkBoxDbBackupConstant").Checked);
                     Assert.Equal("Week", App.Selected(main, "comboBoxDBEveryConstant"));
                     Assert.Equal("Tuesday", App.Selected(main, "comboBoxDBBackupOnConstant"));
@@ -105,7 +104,6 @@ namespace secSqlMng.Tests
                     Assert.Equal("5", App.Selected(main, "comboBoxDBKeepLast"));
                     Assert.Equal("/var/opt/mssql/backup", App.Get<TextBox>(main, "textBoxBackupDir").Text);
                     Assert.False(clsGlobal.needSaveBeforeTest);
-                    App.Close(main);
                 });
             }
         }
@@ -116,9 +114,8 @@ namespace secSqlMng.Tests
             using (StandIn server = new StandIn())
             {
                 App.Configure(server.Port);
-                App.Ui(() =>
+                App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     Assert.False(clsGlobal.needSaveBeforeTest);
                     App.Set(main, "checkBoxDbBackup", true);
                     Assert.True(App.Get<GroupBox>(main, "groupBoxDBbackup").Enabled);
@@ -133,7 +130,6 @@ namespace secSqlMng.Tests
                     App.Set(main, "checkBoxNoDelete", true);
                     Assert.False(App.Get<ComboBox>(main, "comboBoxDBKeepLastConstant").Enabled);
                     Assert.True(clsGlobal.needSaveBeforeTest);
-                    App.Close(main);
                 });
             }
         }
@@ -149,15 +145,13 @@ namespace secSqlMng.Tests
                 saved.frequencyType = 8;
                 saved.jobStartTime = new TimeSpan(5, 0, 0);
                 saved.creatJob();
-                var boxes = App.Ui(() =>
+                var boxes = App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     Assert.Equal("Week", App.Selected(main, "comboBoxDBEvery"));
                     App.Click(main, "toolStripButtonResroreSettings");
                     Assert.Equal("Day", App.Selected(main, "comboBoxDBEvery"));
                     Assert.Equal(TimeSpan.Zero, App.Get<DateTimePicker>(main, "dateTimePickerDbBackupTime").Value.TimeOfDay);
                     Assert.True(clsGlobal.needSaveBeforeTest);
-                    App.Close(main);
                 });
                 Assert.StartsWith("Default setting restored to the screen.", boxes.Single());
                 Assert.Equal(8, App.Read(clsGlobal.secDbBackupDynamic).frequencyType);
@@ -173,9 +167,8 @@ namespace secSqlMng.Tests
                 clsJob old = new clsJob();
                 old.init(clsGlobal.secShrinkDB, App.Connect(), true);
                 old.creatJob();
-                var boxes = App.Ui(() =>
+                var boxes = App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     App.Set(main, "checkBoxShrinkDB", false);
                     App.Set(main, "checkBoxDbBackup", true);
                     App.Set(main, "checkBoxRebuildInx", true);
@@ -184,7 +177,6 @@ namespace secSqlMng.Tests
                     App.Set(main, "textBoxSMTPsrvrOnErr", "smtp.test");
                     App.Click(main, "toolStripButtonExecute");
                     Assert.False(clsGlobal.needSaveBeforeTest);
-                    App.Close(main);
                 });
                 Assert.Contains("Update jobs:", boxes[0]);
                 Assert.Contains("Remove jobs:" + Environment.NewLine + Environment.NewLine + "DB Backup long term", boxes[0]);
@@ -215,14 +207,12 @@ namespace secSqlMng.Tests
             using (StandIn server = new StandIn())
             {
                 App.Configure(server.Port);
-                var boxes = App.Ui(() =>
+                var boxes = App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     SaveRebuildIndexes(main);
                     App.Click(main, "buttonTestRebuildIndex");
                     App.Set(main, "comboBoxRebuildInx", 0);
                     App.Click(main, "buttonTestRebuildIndex");
-                    App.Close(main);
                 });
                 Assert.Equal("Job started: " + clsGlobal.secRebuildIndexes, boxes[2]);
                 Assert.StartsWith("You must 'Update SQL maintenance settings' before test!!!", boxes[3]);
@@ -237,16 +227,14 @@ namespace secSqlMng.Tests
             using (StandIn server = new StandIn())
             {
                 App.Configure(server.Port);
-                var boxes = App.Ui(() =>
+                var boxes = App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     SaveRebuildIndexes(main);
                     App.Set(main, "textBoxFromEmailOnErr", "err@test.org");
                     App.Click(main, "buttonTestEmailOnErr");
                     App.Set(main, "textBoxToEmailOnErr", "admin@test.org");
                     App.Click(main, "buttonTestEmailOnErr");
                     App.Click(main, "buttonTestEmailOnSuccess");
-                    App.Close(main);
                 });
                 Assert.Equal("ERROR - 'On error' Missing values for test (From email or To email or SMTP server)!!!", boxes[2]);
                 Assert.Equal("Test completed!", boxes[3]);
@@ -263,9 +251,8 @@ namespace secSqlMng.Tests
             {
                 App.Configure(server.Port);
                 string afterFirst = null, afterNo = null;
-                var boxes = App.Ui(() =>
+                var boxes = App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     App.Click(main, "buttonLoadEmailInfo");
                     TextBox smtp = App.Get<TextBox>(main, "textBoxSMTPsrvrOnErr");
                     afterFirst = smtp.Text + "|" + App.Get<TextBox>(main, "textBoxSMTPuserOnErr").Text + "|" + App.Get<TextBox>(main, "textBoxSMTPpassOnErr").Text +
@@ -273,7 +260,6 @@ namespace secSqlMng.Tests
                     smtp.Text = "mine";
                     App.Click(main, "buttonLoadEmailInfo");
                     afterNo = smtp.Text;
-                    App.Close(main);
                 }, DialogResult.No);
                 Assert.Equal("smtp.test|mailUser|mailPass|from@test.org|from@test.org", afterFirst);
                 Assert.Equal("Are you sure you want to overwrite all email info?", boxes.Single());
@@ -287,13 +273,11 @@ namespace secSqlMng.Tests
             using (StandIn server = new StandIn())
             {
                 App.Configure(server.Port);
-                var boxes = App.Ui(() =>
+                var boxes = App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     SaveRebuildIndexes(main);
                     App.Click(main, "buttonTestRebuildIndex");
                     App.Click(main, "toolStripButtonClearJobsHistory");
-                    App.Close(main);
                 });
                 Assert.Equal("Jobs history deleted!!!", boxes.Last());
                 Assert.Contains("job history purged: 1 rows deleted", server.Log);
@@ -307,13 +291,11 @@ namespace secSqlMng.Tests
             {
                 App.Configure(server.Port);
                 bool stillOpen = false;
-                var boxes = App.Ui(() =>
+                var boxes = App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     App.Set(main, "checkBoxDbBackup", true);
                     main.Close();
                     stillOpen = !main.IsDisposed && main.Visible;
-                    App.Close(main);
                 }, DialogResult.No);
                 Assert.StartsWith("You are about to lose changes, are you sure you want to exit?", boxes.Single());
                 Assert.True(stillOpen);

@@ -40,9 +40,8 @@ namespace secSqlMng.Tests
             using (StandIn server = new StandIn())
             {
                 App.Configure(server.Port);
-                App.Ui(() =>
+                App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     App.Set(main, "checkBoxDbBackup", true);
                     App.Set(main, "comboBoxDBBackupOn", 2);
                     App.Set(main, "checkBoxRebuildInx", true);
@@ -50,18 +49,15 @@ namespace secSqlMng.Tests
                     App.Set(main, "checkBoxShrinkDB", true);
                     App.Set(main, "comboBoxShrinkDbOn", 14);
                     App.Click(main, "toolStripButtonExecute");
-                    App.Close(main);
                 });
                 clsJob daily = App.Read(clsGlobal.secDbBackupDynamic), weekly = App.Read(clsGlobal.secRebuildIndexes), monthly = App.Read(clsGlobal.secShrinkDB);
                 Assert.Equal(new[] { 4, 3, 8, 8, 16, 15 }, new[] { daily.frequencyType, daily.frequencyInterval, weekly.frequencyType, weekly.frequencyInterval, monthly.frequencyType, monthly.frequencyInterval });
-                App.Ui(() =>
+                App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     Assert.Equal("3  every 3'rd", App.Selected(main, "comboBoxDBBackupOn"));
                     Assert.Equal("Wednesday", App.Selected(main, "comboBoxRebuildInxOn"));
                     Assert.Equal("Month", App.Selected(main, "comboBoxShrinkDb"));
                     Assert.Equal("15", App.Selected(main, "comboBoxShrinkDbOn"));
-                    App.Close(main);
                 });
             }
         }
@@ -73,9 +69,8 @@ namespace secSqlMng.Tests
             {
                 App.Configure(server.Port);
                 bool defaults = false, tooClose = true, acrossMidnight = true, valid = true;
-                var boxes = App.Ui(() =>
+                var boxes = App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     DateTimePicker backup = App.Get<DateTimePicker>(main, "dateTimePickerDbBackupTime");
                     DateTimePicker history = App.Get<DateTimePicker>(main, "dateTimePickerLogHistoryTime");
                     defaults = (bool)App.Call(main, "checkTimes", backup);
@@ -85,7 +80,6 @@ namespace secSqlMng.Tests
                     App.Set(main, "dateTimePickerLogHistoryTime", new TimeSpan(0, 10, 0));
                     acrossMidnight = (bool)App.Call(main, "checkTimes", history);
                     valid = (bool)App.Call(main, "validTimes");
-                    App.Close(main);
                 });
                 Assert.True(defaults);
                 Assert.False(tooClose);
@@ -102,9 +96,8 @@ namespace secSqlMng.Tests
             {
                 App.Configure(server.Port);
                 string onError = null, missing = null, onSuccess = null;
-                App.Ui(() =>
+                App.InWindow(main =>
                 {
-                    Main main = App.Open();
                     App.Set(main, "textBoxFromEmailOnErr", "o'neil@test.org");
                     App.Set(main, "textBoxToEmailOnErr", "to@test.org");
                     App.Set(main, "textBoxSMTPsrvrOnErr", "smtp.test");
@@ -114,7 +107,6 @@ namespace secSqlMng.Tests
                     onSuccess = (string)App.Call(main, "getEmailOnSuccessString", "TestDB", "fine");
                     App.Set(main, "textBoxToEmailOnErr", "");
                     missing = (string)App.Call(main, "getEmailOnErrorString", "TestDB", "body");
-                    App.Close(main);
                 });
                 Assert.Equal("'o''neil@test.org','to@test.org','smtp.test','','','DB:TestDB','it''s down'", onError);
                 Assert.Equal("'ok@test.org','ops@test.org','smtp.test','','','DB:TestDB','fine'", onSuccess);
@@ -183,13 +175,11 @@ namespace secSqlMng.Tests
         static System.Collections.Generic.List<string> TrySave(StandIn server, string dbType, Action<Main> edit)
         {
             App.Configure(server.Port, dbType);
-            return App.Ui(() =>
+            return App.InWindow(main =>
             {
-                Main main = App.Open();
                 App.Set(main, "checkBoxDbBackup", true);
                 edit(main);
                 App.Click(main, "toolStripButtonExecute");
-                App.Close(main);
             });
         }
 
