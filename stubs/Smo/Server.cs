@@ -2,7 +2,6 @@
 // properties, with only the members that secSqlMng calls. Every value is read from the server
 // through System.Data.SqlClient on ConnectionContext.ConnectionString; nothing is kept here.
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using Microsoft.SqlServer.Management.Common;

@@ -36,7 +36,6 @@ namespace SqlServerStandIn
     class History
     {
         public string JobName, Outcome;
-        public DateTime RunAt;
     }
 
     class Engine
@@ -297,7 +296,7 @@ namespace SqlServerStandIn
                 succeeded = ok;
                 step = job.Steps.FirstOrDefault(s => s.Id == next);
             }
-            history.Add(new History { JobName = job.Name, Outcome = succeeded ? "Succeeded" : "Failed", RunAt = DateTime.Now });
+            history.Add(new History { JobName = job.Name, Outcome = succeeded ? "Succeeded" : "Failed" });
             Log("Agent: job {0} {1}; history rows: {2}", job.Name, succeeded ? "succeeded" : "failed", history.Count);
             job.Executing = false;
         }
