@@ -681,11 +681,11 @@ namespace secSqlMng
                     cJob.jobStartTime = getStartTime(this.dateTimePickerLogHistoryTime);
                     cJob.onErrEmail = getEmailOnErrorString(clsGlobal.strDBName, "job " + clsGlobal.secLogHistory + " *failed*");
                     cJob.onSuccessEmail = getEmailOnSuccessString(clsGlobal.strDBName, "job " + clsGlobal.secLogHistory + " succeeded");
-                    // getLastKeep returns the picked item value, so these fields receive days and
-                    // the shown multipliers (such as 3 or 50), not row counts.
+                    // getLastKeep returns the picked item value, so the shown multipliers (such as
+                    // 3 or 50) are turned back into the row counts that the job stores.
                     cJob.keepLastDays = getLastKeep(this.comboBoxLogHistoryKeepLast);
-                    cJob.maxRowsInHistoryLog = getLastKeep(this.comboBoxLogHistoryMaxRowsInHistory);
-                    cJob.MaxRowsToMove = getLastKeep(this.comboBoxLogHistoryMaxRowsToMove);
+                    cJob.maxRowsInHistoryLog = getLastKeep(this.comboBoxLogHistoryMaxRowsInHistory) * 1000000;
+                    cJob.MaxRowsToMove = getLastKeep(this.comboBoxLogHistoryMaxRowsToMove) * 1000;
                     cJob.creatJob();
                 }
 
@@ -696,6 +696,7 @@ namespace secSqlMng
             catch (Exception err)
             {
                 clsGlobal.logErr("ERROR createAllJobs", err.Message);
+                MessageBox.Show("ERROR creating jobs:" + Environment.NewLine + err.Message, "secSqlMng", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 return false;
             }
         }
@@ -1382,7 +1383,7 @@ namespace secSqlMng
 
         private void textBox4_TextChanged(object sender, EventArgs e)
         {
-
+            updateNeedSave();
         }
 
         private void label31_Click(object sender, EventArgs e)
@@ -1397,7 +1398,7 @@ namespace secSqlMng
 
         private void textBox5_TextChanged(object sender, EventArgs e)
         {
-
+            updateNeedSave();
         }
 
         private void buttonTestEmailOnSuccess_Click(object sender, EventArgs e)
@@ -1427,7 +1428,11 @@ namespace secSqlMng
                 // The argument list is built the same way the jobs receive it, with "Email test"
                 // as the body.
                 string sql = "spSecSqlNotify " + getEmailOnSuccessString(clsGlobal.strDBName, "Email test");
-                clsGlobal.executeNonQuery(sql);
+                if (clsGlobal.executeNonQuery(sql) == false)
+                {
+                    MessageBox.Show("ERROR - 'On success' test failed, see the log file!!!", "secSqlMng", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                    return;
+                }
 
                 MessageBox.Show("Test completed, check your email!", "secSqlMng", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
             }
@@ -1467,7 +1472,11 @@ namespace secSqlMng
                     return;
                 }
                 string sql = "spSecSqlNotify " + getEmailOnErrorString(clsGlobal.strDBName, "Email test");
-                clsGlobal.executeNonQuery(sql);
+                if (clsGlobal.executeNonQuery(sql) == false)
+                {
+                    MessageBox.Show("ERROR - 'On error' test failed, see the log file!!!", "secSqlMng", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                    return;
+                }
 
                 MessageBox.Show("Test completed!", "secSqlMng", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
             }
@@ -1627,7 +1636,11 @@ namespace secSqlMng
                 // Without parameters sp_purge_jobhistory removes the history of every job on the
                 // instance, not only these seven.
                 sql = @"msdb.dbo.sp_purge_jobhistory";
-                clsGlobal.executeNonQuery(sql);
+                if (clsGlobal.executeNonQuery(sql) == false)
+                {
+                    MessageBox.Show("ERROR - Jobs history was not deleted, see the log file!!!", "secSqlMng", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                    return;
+                }
                 MessageBox.Show("Jobs history deleted!!!", "secSqlMng", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
 	        }
 	        catch (Exception err)

@@ -45,6 +45,10 @@ namespace secSqlMng
         public int MaxRowsToMove = 5000; 
         public bool isNew = false;
 
+        // A comma followed by an even number of quotes lies outside the quoted literals ('' inside
+        // a literal counts twice), so the argument lists of the steps split there.
+        private const string sqlArgSeparator = ",(?=(?:[^']*'[^']*')*[^']*$)";
+
         public void init(String oJobName, Microsoft.SqlServer.Management.Smo.Server oSrvMgmtServer, bool oRestoreDefault)
         {
             jobName = oJobName;
@@ -80,11 +84,11 @@ namespace secSqlMng
                         if (step2 != null)
                         {
                             // The step command has the form "EXEC spBackup 'dir', keep, delete,
-                            // flag", so stripping the prefix and splitting on commas yields the
-                            // folder, the count to keep and the delete flag in that order. A comma
-                            // inside the folder path would shift every later parameter.
+                            // flag", so stripping the prefix and splitting on the commas outside
+                            // quotes yields the folder, the count to keep and the delete flag in
+                            // that order; a comma inside the folder path stays in the folder.
                             string strBackupDbParams = step2.Command.Replace("EXEC ", "").Replace("spBackup", "").Trim();
-                            string[] Params = strBackupDbParams.Split(',');
+                            string[] Params = System.Text.RegularExpressions.Regex.Split(strBackupDbParams, sqlArgSeparator);
                             // Split always returns at least one element, so this test always
                             // passes; an empty command leaves backupDir as an empty string.
                             if (Params.Length > 0)
@@ -112,11 +116,9 @@ namespace secSqlMng
                         if (step2 != null)
                         {
                             // Parameter 0 is the database name, so reading starts at index 1. The
-                            // numbers read back are the stored ones, which creatJob scaled up by
-                            // 1000000 and 1000; they come back in that scaled form, not as the
-                            // values first entered.
+                            // numbers read back are row counts, as creatJob writes them.
                             string strSpMoveLogToHistoryParams = step2.Command.Replace("EXEC ", "").Replace("spMoveLogToHistory", "").Trim();
-                            string[] Params = strSpMoveLogToHistoryParams.Split(',');
+                            string[] Params = System.Text.RegularExpressions.Regex.Split(strSpMoveLogToHistoryParams, sqlArgSeparator);
                             if (Params.Length > 1)
                             {
                                 maxRowsInHistoryLog = Convert.ToInt32(Params[1]);
@@ -139,7 +141,7 @@ namespace secSqlMng
                     if (step3 != null)
                     {
                         string strSendEmailParams = step3.Command.Replace("EXEC ", "").Replace("spSecSqlNotify", "").Trim();
-                        string[] Params = strSendEmailParams.Split(',');
+                        string[] Params = System.Text.RegularExpressions.Regex.Split(strSendEmailParams, sqlArgSeparator);
                         // Both e-mail steps are parsed only when there are at least two
                         // comma-separated parts. A "select 1" placeholder command yields one part,
                         // so the e-mail fields keep their empty defaults.
@@ -174,7 +176,7 @@ namespace secSqlMng
                     if (step4 != null)
                     {
                         string strSendEmailParams = step4.Command.Replace("EXEC ", "").Replace("spSecSqlNotify", "").Trim();
-                        string[] Params = strSendEmailParams.Split(',');
+                        string[] Params = System.Text.RegularExpressions.Regex.Split(strSendEmailParams, sqlArgSeparator);
                         if (Params.Length > 1)
                         {
                             if (Params.Length > 0)
@@ -312,17 +314,15 @@ namespace secSqlMng
             }
             if (jobName == clsGlobal.secLogHistory)
             {
-                // The history row limit is multiplied by 1000000 and the move batch by 1000, so
-                // the defaults 2000000 and 5000 become 2000000000000 and 5000000. The first
-                // product is computed in int and overflows at these defaults, which makes ToString
-                // produce a wrapped value.
-                createSqlJob(srvMgmtServer, jobName, "Move to history log", "spMoveLogToHistory '" + clsGlobal.strDBName + "', " + (maxRowsInHistoryLog * 1000000).ToString() + "," + keepLastDays.ToString() + "," + (MaxRowsToMove * 1000).ToString() + ",'" + srvMgmtServer.MasterDBPath + "'", onErrEmail, onSuccessEmail, (FrequencyTypes)frequencyType, jobStartTime, frequencyInterval);
+                // The history row limit and the move batch are row counts, as init reads them
+                // back, so the defaults 2000000 and 5000 are written as they are.
+                createSqlJob(srvMgmtServer, jobName, "Move to history log", "spMoveLogToHistory '" + clsGlobal.strDBName + "', " + maxRowsInHistoryLog.ToString() + "," + keepLastDays.ToString() + "," + MaxRowsToMove.ToString() + ",'" + srvMgmtServer.MasterDBPath + "'", onErrEmail, onSuccessEmail, (FrequencyTypes)frequencyType, jobStartTime, frequencyInterval);
             }
         }
 
         /// <summary>
-        /// Drops every Agent job whose name matches jobName regardless of case. Any failure is only
-        /// logged, so a job can still be present afterwards without the caller knowing.
+        /// Drops every Agent job whose name matches jobName regardless of case. A failure is logged
+        /// and thrown on to the caller.
         /// </summary>
         public void deleteJob()
         {
@@ -341,13 +341,14 @@ namespace secSqlMng
             catch (Exception ex)
             {
                 clsGlobal.logErr("ERROR deleteJob", ex.Message);
+                throw;
             }
         }
 
         /// <summary>
         /// Creates the job, a work step, a failure step, a success step and a schedule, in that
-        /// order. If any call throws, everything created before it stays on the server and the
-        /// error is only logged.
+        /// order. If any call throws, the error is logged and thrown on to the caller; what was
+        /// created before it stays on the server until the next save deletes the job.
         /// </summary>
         private void createSqlJob(Microsoft.SqlServer.Management.Smo.Server srvMgmtServer, string oJobName, string oJobDesc, string oSp, string oEmailOnErr, string oEmailOnSuccess, Microsoft.SqlServer.Management.Smo.Agent.FrequencyTypes oFrequencyType, TimeSpan oJobStartTime, int oFreqInterval)
         {
@@ -396,10 +397,10 @@ namespace secSqlMng
                     // numbering fixed at 1, 2, 3.
                     js2_1.Command = "select 1";
                 }
-                // The failure step quits with success even on its own error, so the job history
-                // records success even when step 1 has failed.
-                js2_1.OnSuccessAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithSuccess;
-                js2_1.OnFailAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithSuccess;
+                // The failure step quits with failure whatever its own result, so the job history
+                // records the failure of step 1.
+                js2_1.OnSuccessAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithFailure;
+                js2_1.OnFailAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithFailure;
                 js2_1.Create();
 
                 //4. job step 3 on success
@@ -433,7 +434,7 @@ namespace secSqlMng
             catch (Exception ex)
             {
                 clsGlobal.logErr("ERROR createSqlJob", ex.Message);
-
+                throw;
             }
         }
 

@@ -219,8 +219,8 @@ namespace secSqlMng
 
         /// <summary>
         /// Builds spGetLastDbHistoryNum. It returns the highest N among databases named
-        /// &lt;dbName&gt;HistoryLog&lt;N&gt;, or 0 when there are none. Matching names must leave
-        /// only digits after the prefix is removed, because the remainder is cast to int.
+        /// &lt;dbName&gt;HistoryLog&lt;N&gt;, or 0 when there are none. Only names that start with
+        /// that prefix and leave only digits after it are cast to int; other names are skipped.
         /// </summary>
         private string getSpLastDbHistoryNum()
         {
@@ -241,7 +241,7 @@ namespace secSqlMng
             sReturn += "                FETCH NEXT FROM TableCursor INTO @tmpdbName " + Environment.NewLine;
             sReturn += "                WHILE (@@fetch_status = 0) " + Environment.NewLine;
             sReturn += "                BEGIN" + Environment.NewLine;
-            sReturn += "		            if CHARINDEX(@dbName, @tmpdbName) > 0" + Environment.NewLine;
+            sReturn += "		            if LEFT(@tmpdbName, LEN(@dbName + 'HistoryLog')) = @dbName + 'HistoryLog' AND SUBSTRING(@tmpdbName, LEN(@dbName + 'HistoryLog') + 1, 255) NOT LIKE '%[^0-9]%'" + Environment.NewLine;
             sReturn += "		            begin" + Environment.NewLine;
             // For example, with dbName Sec, the name SecHistoryLog12 leaves '12', which gives 12.
             sReturn += "			            set @res = REPLACE(@tmpdbName,@dbName + 'HistoryLog','');" + Environment.NewLine;
@@ -339,8 +339,8 @@ namespace secSqlMng
             sReturn += "		                --print @resCurrentHistRowCount" + Environment.NewLine;
             sReturn += "                		" + Environment.NewLine;
             // IDENTITY_INSERT is switched on in the same batch as the insert, so the archive keeps
-            // each row's original ID value.
-            sReturn += "		                set @sql='SET IDENTITY_INSERT ' +  @historyDBnameLog + ' ON" + Environment.NewLine;
+            // each row's original ID value. XACT_ABORT makes an error roll the transaction back.
+            sReturn += "		                set @sql='SET XACT_ABORT ON SET IDENTITY_INSERT ' +  @historyDBnameLog + ' ON" + Environment.NewLine;
             sReturn += "                \t\t" + Environment.NewLine;
             sReturn += "		                begin transaction" + Environment.NewLine;
             sReturn += "		                --insert" + Environment.NewLine;
@@ -349,8 +349,8 @@ namespace secSqlMng
             sReturn += "		                [Controller],[Cardholder],[User],[SOC],[CH_Trans],[Acknowledged],[Confirmed],[Soc2],[CameraID])" + Environment.NewLine;
             sReturn += "                		 " + Environment.NewLine;
             // The insert and the delete select the same rows: the same date cutoff, the same order
-            // by Date then ID, and the same count. Because both run in one transaction, rows are
-            // either moved together or not at all.
+            // by Date then ID, and the same count. Because both run in one transaction that an
+            // error rolls back, rows are either moved together or not at all.
             sReturn += "		                select top ' + cast(@maxRowsToCopy as varchar(10)) + '" + Environment.NewLine;
             sReturn += "		                [ID],[Date] ,[Trn_Type],[From_Name],[Desc1],[Desc2],[Desc3],[Reader],[Input]," + Environment.NewLine;
             sReturn += "		                [Controller],[Cardholder],[User],[SOC],[CH_Trans],[Acknowledged],[Confirmed],[Soc2],[CameraID]" + Environment.NewLine;
@@ -453,8 +453,8 @@ namespace secSqlMng
             // @hr is overwritten by every sp_OA call, so this only reflects the result of the last
             // call before it.
             sReturn += "           IF @hr <>0 " + Environment.NewLine;
-            sReturn += "             select @hr" + Environment.NewLine;
             sReturn += "             BEGIN" + Environment.NewLine;
+            sReturn += "             select @hr" + Environment.NewLine;
             sReturn += "               EXEC @hr = sp_OAGetErrorInfo NULL, @source OUT, @description OUT" + Environment.NewLine;
             sReturn += "               IF @hr = 0" + Environment.NewLine;
             sReturn += "                 BEGIN" + Environment.NewLine;

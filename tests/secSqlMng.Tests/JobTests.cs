@@ -79,8 +79,8 @@ namespace secSqlMng.Tests
                 // The e-mail fields show the last existing job loaded, log history.
                 saved.onErrEmail = "'f@x.org','t@x.org','smtp.x','u1','p1','DB:TestDB','failed'";
                 saved.keepLastDays = 30;
-                saved.maxRowsInHistoryLog = 3;
-                saved.MaxRowsToMove = 50;
+                saved.maxRowsInHistoryLog = 3000000;
+                saved.MaxRowsToMove = 50000;
                 saved.creatJob();
 
                 App.InWindow(main =>
@@ -130,6 +130,12 @@ namespace secSqlMng.Tests
                     App.Set(main, "checkBoxNoDelete", true);
                     Assert.False(App.Get<ComboBox>(main, "comboBoxDBKeepLastConstant").Enabled);
                     Assert.True(clsGlobal.needSaveBeforeTest);
+                    foreach (string box in new[] { "textBoxFromEmailOnErr", "textBoxToEmailOnErr" })
+                    {
+                        clsGlobal.needSaveBeforeTest = false;
+                        App.Set(main, box, "err@test.org");
+                        Assert.True(clsGlobal.needSaveBeforeTest);
+                    }
                 });
             }
         }
@@ -172,6 +178,7 @@ namespace secSqlMng.Tests
                     App.Set(main, "checkBoxShrinkDB", false);
                     App.Set(main, "checkBoxDbBackup", true);
                     App.Set(main, "checkBoxRebuildInx", true);
+                    App.Set(main, "checkBoxLogHistory", true);
                     App.Set(main, "textBoxFromEmailOnSuccess", "from@test.org");
                     App.Set(main, "textBoxToEmailOnSuccess", "to@test.org");
                     App.Set(main, "textBoxSMTPsrvrOnErr", "smtp.test");
@@ -189,6 +196,8 @@ namespace secSqlMng.Tests
                 Assert.Equal("from@test.org", rebuild.fromEmailOnSuccess);
                 Assert.True(App.Read(clsGlobal.secShrinkDB).isNew);
                 Assert.True(App.Read(clsGlobal.secDbBackupConstant).isNew);
+                clsJob history = App.Read(clsGlobal.secLogHistory);
+                Assert.Equal(new[] { 2000000, 5000 }, new[] { history.maxRowsInHistoryLog, history.MaxRowsToMove });
             }
         }
 
@@ -211,12 +220,17 @@ namespace secSqlMng.Tests
                 {
                     SaveRebuildIndexes(main);
                     App.Click(main, "buttonTestRebuildIndex");
+                    clsSp sp = new clsSp();
+                    sp.init(clsGlobal.spType.spRebuildIndexes);
+                    sp.dropSp();
+                    App.Click(main, "buttonTestRebuildIndex");
                     App.Set(main, "comboBoxRebuildInx", 0);
                     App.Click(main, "buttonTestRebuildIndex");
                 });
                 Assert.Equal("Job started: " + clsGlobal.secRebuildIndexes, boxes[2]);
-                Assert.StartsWith("You must 'Update SQL maintenance settings' before test!!!", boxes[3]);
+                Assert.StartsWith("You must 'Update SQL maintenance settings' before test!!!", boxes[4]);
                 Assert.Contains("Agent: job secRebuildIndexes_TestDB succeeded", server.Log);
+                Assert.Contains("Agent: job secRebuildIndexes_TestDB failed", server.Log);
                 Assert.Contains("Subject: DB:TestDB\n\njob secRebuildIndexes_TestDB succeeded", server.Mail);
             }
         }
@@ -230,15 +244,16 @@ namespace secSqlMng.Tests
                 var boxes = App.InWindow(main =>
                 {
                     SaveRebuildIndexes(main);
-                    App.Set(main, "textBoxFromEmailOnErr", "err@test.org");
                     App.Click(main, "buttonTestEmailOnErr");
+                    App.Set(main, "textBoxFromEmailOnErr", "err@test.org");
                     App.Set(main, "textBoxToEmailOnErr", "admin@test.org");
+                    SaveRebuildIndexes(main);
                     App.Click(main, "buttonTestEmailOnErr");
                     App.Click(main, "buttonTestEmailOnSuccess");
                 });
                 Assert.Equal("ERROR - 'On error' Missing values for test (From email or To email or SMTP server)!!!", boxes[2]);
-                Assert.Equal("Test completed!", boxes[3]);
-                Assert.Equal("Test completed, check your email!", boxes[4]);
+                Assert.Equal("Test completed!", boxes[5]);
+                Assert.Equal("Test completed, check your email!", boxes[6]);
                 Assert.Contains("From: err@test.org\nTo: admin@test.org\nSMTP server: smtp.test\nSMTP user: \nSubject: DB:TestDB\n\nEmail test", server.Mail);
                 Assert.Contains("From: from@test.org\nTo: to@test.org\nSMTP server: smtp.test", server.Mail);
             }

@@ -122,9 +122,9 @@ namespace secSqlMng.Tests
                 App.Configure(server.Port);
                 clsJob job = new clsJob();
                 job.init(clsGlobal.secDbBackupDynamic, App.Connect(), true);
-                job.backupDir = @"C:\Bak\";
+                job.backupDir = @"C:\Bak,1\";
                 job.keepLastBackups = 7;
-                job.onErrEmail = "'a@x.org','b@x.org','smtp1','u1','p1','DB:TestDB','failed'";
+                job.onErrEmail = "'a@x.org','b@x.org','smtp1','u1','p,1','DB:TestDB','failed'";
                 job.creatJob();
                 job = new clsJob();
                 job.init(clsGlobal.secDbBackupConstant, App.Connect(), true);
@@ -133,19 +133,26 @@ namespace secSqlMng.Tests
                 job = new clsJob();
                 job.init(clsGlobal.secLogHistory, App.Connect(), true);
                 job.keepLastDays = 30;
-                job.maxRowsInHistoryLog = 3;
-                job.MaxRowsToMove = 50;
+                job.maxRowsInHistoryLog = 3000000;
+                job.MaxRowsToMove = 50000;
                 job.creatJob();
+                // A job that exists already is not created twice, and the caller learns it.
+                Assert.ThrowsAny<Exception>(() => job.creatJob());
 
                 clsJob shortTerm = App.Read(clsGlobal.secDbBackupDynamic);
-                Assert.Equal(@"C:\Bak", shortTerm.backupDir);
+                Assert.Equal(@"C:\Bak,1", shortTerm.backupDir);
                 Assert.Equal(7, shortTerm.keepLastBackups);
                 Assert.True(shortTerm.delBackup);
-                Assert.Equal(new[] { "a@x.org", "b@x.org", "smtp1", "u1", "p1" },
+                Assert.Equal(new[] { "a@x.org", "b@x.org", "smtp1", "u1", "p,1" },
                     new[] { shortTerm.fromEmailOnFail, shortTerm.toEmailOnFail, shortTerm.SMTPserverOnFail, shortTerm.SMTPuserOnFail, shortTerm.SMTPpassOnFail });
                 Assert.Equal("", shortTerm.fromEmailOnSuccess);
                 Assert.False(App.Read(clsGlobal.secDbBackupConstant).delBackup);
                 clsJob history = App.Read(clsGlobal.secLogHistory);
+                Assert.Equal(new[] { 3000000, 30, 50000 }, new[] { history.maxRowsInHistoryLog, history.keepLastDays, history.MaxRowsToMove });
+                // Saving a loaded job again keeps its limits.
+                history.deleteJob();
+                history.creatJob();
+                history = App.Read(clsGlobal.secLogHistory);
                 Assert.Equal(new[] { 3000000, 30, 50000 }, new[] { history.maxRowsInHistoryLog, history.keepLastDays, history.MaxRowsToMove });
             }
         }
