@@ -58,13 +58,13 @@ namespace secSqlMng
 
             if (!oRestoreDefault)
             {
-                Microsoft.SqlServer.Management.Smo.Agent.JobScheduleCollection js = srvMgmtServer.JobServer.SharedSchedules;
-                Microsoft.SqlServer.Management.Smo.Agent.JobSchedule js1 = js[schedName];
-                if (js1 != null)
+                Microsoft.SqlServer.Management.Smo.Agent.JobScheduleCollection schedules = srvMgmtServer.JobServer.SharedSchedules;
+                Microsoft.SqlServer.Management.Smo.Agent.JobSchedule schedule = schedules[schedName];
+                if (schedule != null)
                 {
-                    frequencyType = (int)(js1.FrequencyTypes);
-                    frequencyInterval = js1.FrequencyInterval;
-                    jobStartTime = js1.ActiveStartTimeOfDay;
+                    frequencyType = (int)(schedule.FrequencyTypes);
+                    frequencyInterval = schedule.FrequencyInterval;
+                    jobStartTime = schedule.ActiveStartTimeOfDay;
                 }
                 else
                 {
@@ -80,14 +80,14 @@ namespace secSqlMng
                     Microsoft.SqlServer.Management.Smo.Agent.JobStepCollection coll = job1.JobSteps;
                     if ((jobName == clsGlobal.secDbBackupDynamic) || (jobName == clsGlobal.secDbBackupConstant))
                     {
-                        Microsoft.SqlServer.Management.Smo.Agent.JobStep step2 = coll["Step 1"];
-                        if (step2 != null)
+                        Microsoft.SqlServer.Management.Smo.Agent.JobStep step1 = coll["Step 1"];
+                        if (step1 != null)
                         {
                             // The step command has the form "EXEC spBackup 'dir', keep, delete,
                             // flag", so stripping the prefix and splitting on the commas outside
                             // quotes yields the folder, the count to keep and the delete flag in
                             // that order; a comma inside the folder path stays in the folder.
-                            string strBackupDbParams = step2.Command.Replace("EXEC ", "").Replace("spBackup", "").Trim();
+                            string strBackupDbParams = step1.Command.Replace("EXEC ", "").Replace("spBackup", "").Trim();
                             string[] Params = System.Text.RegularExpressions.Regex.Split(strBackupDbParams, sqlArgSeparator);
                             // Split always returns at least one element, so this test always
                             // passes; an empty command leaves backupDir as an empty string.
@@ -112,12 +112,12 @@ namespace secSqlMng
                     #region spMoveLogToHistory
                     if (jobName == clsGlobal.secLogHistory)
                     {
-                        Microsoft.SqlServer.Management.Smo.Agent.JobStep step2 = coll["Step 1"];
-                        if (step2 != null)
+                        Microsoft.SqlServer.Management.Smo.Agent.JobStep step1 = coll["Step 1"];
+                        if (step1 != null)
                         {
                             // Parameter 0 is the database name, so reading starts at index 1. The
                             // numbers read back are row counts, as creatJob writes them.
-                            string strSpMoveLogToHistoryParams = step2.Command.Replace("EXEC ", "").Replace("spMoveLogToHistory", "").Trim();
+                            string strSpMoveLogToHistoryParams = step1.Command.Replace("EXEC ", "").Replace("spMoveLogToHistory", "").Trim();
                             string[] Params = System.Text.RegularExpressions.Regex.Split(strSpMoveLogToHistoryParams, sqlArgSeparator);
                             if (Params.Length > 1)
                             {
@@ -137,10 +137,10 @@ namespace secSqlMng
                     #endregion
 
                     #region sendEmail
-                    Microsoft.SqlServer.Management.Smo.Agent.JobStep step3 = coll["Step 2 on fail"];
-                    if (step3 != null)
+                    Microsoft.SqlServer.Management.Smo.Agent.JobStep stepOnFail = coll["Step 2 on fail"];
+                    if (stepOnFail != null)
                     {
-                        string strSendEmailParams = step3.Command.Replace("EXEC ", "").Replace("spSecSqlNotify", "").Trim();
+                        string strSendEmailParams = stepOnFail.Command.Replace("EXEC ", "").Replace("spSecSqlNotify", "").Trim();
                         string[] Params = System.Text.RegularExpressions.Regex.Split(strSendEmailParams, sqlArgSeparator);
                         // Both e-mail steps are parsed only when there are at least two
                         // comma-separated parts. A "select 1" placeholder command yields one part,
@@ -172,10 +172,10 @@ namespace secSqlMng
                         }
                     }
 
-                    Microsoft.SqlServer.Management.Smo.Agent.JobStep step4 = coll["Step 3 on success"];
-                    if (step4 != null)
+                    Microsoft.SqlServer.Management.Smo.Agent.JobStep stepOnSuccess = coll["Step 3 on success"];
+                    if (stepOnSuccess != null)
                     {
-                        string strSendEmailParams = step4.Command.Replace("EXEC ", "").Replace("spSecSqlNotify", "").Trim();
+                        string strSendEmailParams = stepOnSuccess.Command.Replace("EXEC ", "").Replace("spSecSqlNotify", "").Trim();
                         string[] Params = System.Text.RegularExpressions.Regex.Split(strSendEmailParams, sqlArgSeparator);
                         if (Params.Length > 1)
                         {
@@ -354,8 +354,6 @@ namespace secSqlMng
         {
             try
             {
-                int jobStepId;
-
                 //1. create job.
                 Microsoft.SqlServer.Management.Smo.Agent.Job job1 = new Microsoft.SqlServer.Management.Smo.Agent.Job(srvMgmtServer.JobServer, oJobName);
                 job1.Description = oJobDesc;
@@ -363,73 +361,71 @@ namespace secSqlMng
                 // The owner is always the sa login.
                 job1.OwnerLoginName = "sa";
                 job1.Create();
-                Guid jId = job1.JobID;
 
                 //2. job step 1
-                Microsoft.SqlServer.Management.Smo.Agent.JobStep js1 = new Microsoft.SqlServer.Management.Smo.Agent.JobStep(job1, "Step 1");
-                js1.DatabaseName = clsGlobal.strDBName;
-                js1.Command = "EXEC " + oSp;
-                js1.OnSuccessAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.GoToStep;
+                Microsoft.SqlServer.Management.Smo.Agent.JobStep step1 = new Microsoft.SqlServer.Management.Smo.Agent.JobStep(job1, "Step 1");
+                step1.DatabaseName = clsGlobal.strDBName;
+                step1.Command = "EXEC " + oSp;
+                step1.OnSuccessAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.GoToStep;
                 // Step ids follow creation order, so 3 is the success step created below and "next
                 // step" on failure is step 2. Reordering the creation would send control to the
                 // wrong step.
-                js1.OnSuccessStep = 3; // only in case of js1.OnSuccessAction.GoToStep;
-                js1.OnFailAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.GoToNextStep;
-                js1.Create();
-                jobStepId = js1.ID;
+                step1.OnSuccessStep = 3; // only in case of step1.OnSuccessAction.GoToStep;
+                step1.OnFailAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.GoToNextStep;
+                step1.Create();
                 // The job must have a target server before Agent will run it on this instance.
                 job1.ApplyToTargetServer(srvMgmtServer.Name);
-                job1.StartStepID = jobStepId;
+                job1.StartStepID = step1.ID;
                 job1.Alter();
 
                 //3. job step 2 on fail
-                Microsoft.SqlServer.Management.Smo.Agent.JobStep js2_1 = new Microsoft.SqlServer.Management.Smo.Agent.JobStep(job1, "Step 2 on fail");
-                js2_1.DatabaseName = clsGlobal.strDBName;
+                Microsoft.SqlServer.Management.Smo.Agent.JobStep stepOnFail = new Microsoft.SqlServer.Management.Smo.Agent.JobStep(job1, "Step 2 on fail");
+                stepOnFail.DatabaseName = clsGlobal.strDBName;
                 if (oEmailOnErr.Length > 0)
                 {
                     // oEmailOnErr is pasted into the command unchanged, so the caller must supply
                     // the already formatted, quoted parameter list of spSecSqlNotify.
-                    js2_1.Command = "EXEC spSecSqlNotify " + oEmailOnErr;
+                    stepOnFail.Command = "EXEC spSecSqlNotify " + oEmailOnErr;
                 }
                 else
                 {
                     // With no address the step still exists and does nothing, which keeps the step
                     // numbering fixed at 1, 2, 3.
-                    js2_1.Command = "select 1";
+                    stepOnFail.Command = "select 1";
                 }
                 // The failure step quits with failure whatever its own result, so the job history
                 // records the failure of step 1.
-                js2_1.OnSuccessAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithFailure;
-                js2_1.OnFailAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithFailure;
-                js2_1.Create();
+                stepOnFail.OnSuccessAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithFailure;
+                stepOnFail.OnFailAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithFailure;
+                stepOnFail.Create();
 
                 //4. job step 3 on success
-                Microsoft.SqlServer.Management.Smo.Agent.JobStep js3_1 = new Microsoft.SqlServer.Management.Smo.Agent.JobStep(job1, "Step 3 on success");
-                js3_1.DatabaseName = clsGlobal.strDBName;
+                Microsoft.SqlServer.Management.Smo.Agent.JobStep stepOnSuccess = new Microsoft.SqlServer.Management.Smo.Agent.JobStep(job1, "Step 3 on success");
+                stepOnSuccess.DatabaseName = clsGlobal.strDBName;
                 if (oEmailOnSuccess.Length > 0)
                 {
-                    js3_1.Command = "EXEC spSecSqlNotify " + oEmailOnSuccess;
+                    stepOnSuccess.Command = "EXEC spSecSqlNotify " + oEmailOnSuccess;
                 }
                 else
                 {
-                    js3_1.Command = "select 1";
+                    stepOnSuccess.Command = "select 1";
                 }
-                js3_1.OnSuccessAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithSuccess;
-                js3_1.OnFailAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithSuccess;
-                js3_1.Create();
+                stepOnSuccess.OnSuccessAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithSuccess;
+                stepOnSuccess.OnFailAction = Microsoft.SqlServer.Management.Smo.Agent.StepCompletionAction.QuitWithSuccess;
+                stepOnSuccess.Create();
 
                 //5. create schedule.
-                Microsoft.SqlServer.Management.Smo.Agent.JobSchedule jobSh = new Microsoft.SqlServer.Management.Smo.Agent.JobSchedule(job1, "Sched_" + oJobName);
-                jobSh.FrequencyTypes = oFrequencyType;
+                Microsoft.SqlServer.Management.Smo.Agent.JobSchedule schedule = new Microsoft.SqlServer.Management.Smo.Agent.JobSchedule(job1, "Sched_" + oJobName);
+                schedule.FrequencyTypes = oFrequencyType;
                 // With FrequencyInterval 1 the job runs every day for Daily, on Sunday for Weekly,
                 // and on day 1 of the month for Monthly, once per day at ActiveStartTimeOfDay.
-                jobSh.FrequencyRecurrenceFactor = 1;
-                jobSh.FrequencySubDayTypes = Microsoft.SqlServer.Management.Smo.Agent.FrequencySubDayTypes.Once;
-                jobSh.ActiveStartTimeOfDay = oJobStartTime;
-                jobSh.ActiveEndTimeOfDay = new TimeSpan(23, 59, 59);
-                jobSh.FrequencyInterval = oFreqInterval;
-                jobSh.ActiveStartDate = DateTime.Today;
-                jobSh.Create();
+                schedule.FrequencyRecurrenceFactor = 1;
+                schedule.FrequencySubDayTypes = Microsoft.SqlServer.Management.Smo.Agent.FrequencySubDayTypes.Once;
+                schedule.ActiveStartTimeOfDay = oJobStartTime;
+                schedule.ActiveEndTimeOfDay = new TimeSpan(23, 59, 59);
+                schedule.FrequencyInterval = oFreqInterval;
+                schedule.ActiveStartDate = DateTime.Today;
+                schedule.Create();
             }
             catch (Exception ex)
             {

@@ -74,7 +74,6 @@ namespace Microsoft.SqlServer.Management.Smo.Agent
         public string Description { get; set; }
         public string Category { get; set; }
         public string OwnerLoginName { get; set; }
-        public Guid JobID { get; private set; }
         public int StartStepID { get; set; }
         public JobExecutionStatus CurrentRunStatus { get; private set; }
         public JobStepCollection JobSteps { get { return new JobStepCollection(this); } }
@@ -90,7 +89,6 @@ namespace Microsoft.SqlServer.Management.Smo.Agent
 
         internal void Read(DataRow row)
         {
-            JobID = new Guid((string)row["job_id"]);
             Description = (string)row["description"];
             Category = (string)row["category"];
             OwnerLoginName = (string)row["owner"];
@@ -100,8 +98,7 @@ namespace Microsoft.SqlServer.Management.Smo.Agent
 
         public void Create()
         {
-            DataTable t = Msdb("sp_add_job", "@description", Description, "@category_name", Category, "@owner_login_name", OwnerLoginName);
-            JobID = new Guid((string)t.Rows[0]["job_id"]);
+            Msdb("sp_add_job", "@description", Description, "@category_name", Category, "@owner_login_name", OwnerLoginName);
         }
 
         public void ApplyToTargetServer(string serverName) { Msdb("sp_add_jobserver", "@server_name", serverName); }
