@@ -56,7 +56,7 @@ namespace secSqlMng
 
         public static double DateDiff(DateTime fromDate, DateTime toDate)
         {
-            return Math.Abs(Convert.ToDouble(toDate.Subtract(fromDate).TotalSeconds));
+            return Math.Abs(toDate.Subtract(fromDate).TotalSeconds);
         }
 
 
@@ -72,11 +72,11 @@ namespace secSqlMng
                 using (SqlConnection conn = new SqlConnection(connectString))
                 {
                     conn.Open();
-                    SqlCommand cmmand1 = new SqlCommand(oStrSql, conn)
+                    SqlCommand command = new SqlCommand(oStrSql, conn)
                     {
                         CommandTimeout = 300
                     };
-                    cmmand1.ExecuteNonQuery();
+                    command.ExecuteNonQuery();
                     conn.Close();
                 }
             }
@@ -95,8 +95,6 @@ namespace secSqlMng
         /// </summary>
         public static string getToken(string oConnectString, string oToken)
         {
-            string rStr = String.Empty;
-
             int start = oConnectString.ToUpper().IndexOf(oToken);
             if (start > -1)
             {
@@ -120,8 +118,6 @@ namespace secSqlMng
         /// </summary>
         public static string removeToken(string oConnectString, string oToken)
         {
-            string rStr = String.Empty;
-
             int start = oConnectString.ToUpper().IndexOf(oToken);
             if (start > -1)
             {
@@ -142,13 +138,12 @@ namespace secSqlMng
         /// </summary>
         public static string getMainAppIniStr(string oFileName, string key)
         {
-            String str = oFileName;
-            if (!File.Exists(str))
+            if (!File.Exists(oFileName))
             {
-                logErr("ERROR ini file not found", str);
+                logErr("ERROR ini file not found", oFileName);
                 return string.Empty;
             }
-            using (StreamReader reader = File.OpenText(str))
+            using (StreamReader reader = File.OpenText(oFileName))
             {
                 string s = string.Empty;
                 string line;
@@ -194,8 +189,7 @@ namespace secSqlMng
         {
             try
             {
-                string logFile = string.Empty;
-                logFile = clsGlobal.appPath + "\\Log";
+                string logFile = clsGlobal.appPath + "\\Log";
 
                 if (!System.IO.Directory.Exists(logFile))
                 {
@@ -207,8 +201,7 @@ namespace secSqlMng
                 {
                     using (System.IO.StreamWriter fileWriter = new System.IO.StreamWriter(logFile, true))
                     {
-                        string logStr = string.Empty;
-                        logStr = System.DateTime.Now.ToString() + " " + strMain + " -- " + strSecondary;
+                        string logStr = System.DateTime.Now.ToString() + " " + strMain + " -- " + strSecondary;
                         fileWriter.WriteLine(logStr);
                     }
                 }
@@ -234,8 +227,7 @@ namespace secSqlMng
 
         static string getMainAppIniStr(string str)
         {
-            String strExecApp = null;
-            strExecApp = appPath + @"\" + clsGlobal.targetAppName + ".ini";
+            String strExecApp = appPath + @"\" + clsGlobal.targetAppName + ".ini";
             if (!File.Exists(strExecApp))
             {
                 logErr("ERROR ini file not found", strExecApp);
