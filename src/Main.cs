@@ -21,8 +21,8 @@ namespace secSqlMng
             // The list includes this process, so more than one entry with the same name means
             // another copy is running.
             string processName = System.Diagnostics.Process.GetCurrentProcess().ProcessName;
-            System.Diagnostics.Process[] p = System.Diagnostics.Process.GetProcessesByName(processName);
-            if (p.Length > 1)
+            System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcessesByName(processName);
+            if (processes.Length > 1)
             {
                 MessageBox.Show("Application already running!!! ", "secSqlMng", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.Close();
@@ -245,9 +245,7 @@ namespace secSqlMng
                 // fails.
                 Microsoft.SqlServer.Management.Smo.Server SrvMgmtServer = new Microsoft.SqlServer.Management.Smo.Server(clsGlobal.strServerName);
                 clsGlobal.SrvMgmtServer = SrvMgmtServer;
-                Microsoft.SqlServer.Management.Common.ServerConnection cntinfo = null;
-                cntinfo = SrvMgmtServer.ConnectionContext;
-                cntinfo.ConnectionString = clsGlobal.connectString;
+                SrvMgmtServer.ConnectionContext.ConnectionString = clsGlobal.connectString;
 
                 // Reading JobServer.Name makes SMO connect and reach the agent. An unreachable
                 // server or a bad connection string therefore throws here, is shown to the user,
@@ -386,7 +384,7 @@ namespace secSqlMng
                     // This inverts getFreqType. log2 of the Agent freq_type minus 2 gives the
                     // combo index: 4 → 0 (Day), 8 → 1 (Week), 16 → 2 (Month). Any other type gives
                     // an index the combo rejects, and the exception is only logged.
-                    int selIndex = (int)Math.Log((double)oFreqType, 2) - 2;
+                    int selIndex = (int)Math.Log(oFreqType, 2) - 2;
                     comboBox.SelectedIndex = selIndex;
                 }
             }
@@ -535,7 +533,7 @@ namespace secSqlMng
                     System.Windows.Forms.MessageBox.Show("SQL 2000 is not supported!!! ", "secSqlMng", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     return false;
                 }
-                if (Convert.ToInt32(clsGlobal.dbTypeID) != Convert.ToInt32(clsGlobal.DBType.SqlServer))  
+                if (clsGlobal.dbTypeID != (int)clsGlobal.DBType.SqlServer)
                 {
                     System.Windows.Forms.MessageBox.Show("The ini file is set to MDB database!!! ", "secSqlMng", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     return false;
@@ -781,7 +779,6 @@ namespace secSqlMng
             TimeSpan ts;
             try
             {
-                DateTime dtStartTime = dateTimePicker.Value;
                 ts = new TimeSpan(dateTimePicker.Value.Hour, dateTimePicker.Value.Minute, dateTimePicker.Value.Second);
             }
             catch (Exception err)
@@ -820,14 +817,12 @@ namespace secSqlMng
 
         private Int32 getFreqIntervalByType(ComboBox comboBoxInterval, ComboBox comboBoxType)
         {
-            Int32 i;
-
             try
             {
                 // With no types listed or no On selection this returns 1. An exception returns 0
                 // instead.
-                if (comboBoxType.Items.Count < 1) { i = 1; return i; }
-                if (comboBoxInterval.SelectedIndex < 0) { i = 1; return i; }
+                if (comboBoxType.Items.Count < 1) { return 1; }
+                if (comboBoxInterval.SelectedIndex < 0) { return 1; }
 
                 Int32 everyType = ((clsListItem)comboBoxType.SelectedItem).itemValue;
 
@@ -845,8 +840,7 @@ namespace secSqlMng
                     case 3:         //month
                         return ((clsListItem)comboBoxInterval.SelectedItem).itemValue;
                 }
-                i = 1;
-                return i;
+                return 1;
             }
             catch (Exception err)
             {
@@ -1167,9 +1161,9 @@ namespace secSqlMng
                 string sql = @"SELECT 'EXISTS'
                            FROM master.dbo.sysprocesses
                            WHERE program_name = 'SQLAgent - Generic Refresher'";
-                clsDB sql1db = new clsDB();
-                System.Data.DataSet SqlDataSet = sql1db.getDataSetBySql(sql);
-                if (SqlDataSet.Tables.Count > 0 && SqlDataSet.Tables[0].Rows.Count > 0)
+                clsDB db = new clsDB();
+                System.Data.DataSet dataSet = db.getDataSetBySql(sql);
+                if (dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0)
                 {
                     return true;
                 }
@@ -1381,7 +1375,7 @@ namespace secSqlMng
             this.groupBoxCheckIntegrity.Enabled = checkBoxCheckIntegrity.Checked;
         }
 
-        private void textBox4_TextChanged(object sender, EventArgs e)
+        private void textBoxFromEmailOnErr_TextChanged(object sender, EventArgs e)
         {
             updateNeedSave();
         }
@@ -1396,7 +1390,7 @@ namespace secSqlMng
 
         }
 
-        private void textBox5_TextChanged(object sender, EventArgs e)
+        private void textBoxToEmailOnErr_TextChanged(object sender, EventArgs e)
         {
             updateNeedSave();
         }

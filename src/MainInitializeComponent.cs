@@ -1486,7 +1486,7 @@ namespace secSqlMng
             this.textBoxFromEmailOnErr.Name = "textBoxFromEmailOnErr";
             this.textBoxFromEmailOnErr.Size = new System.Drawing.Size(240, 20);
             this.textBoxFromEmailOnErr.TabIndex = 2;
-            this.textBoxFromEmailOnErr.TextChanged += new System.EventHandler(this.textBox4_TextChanged);
+            this.textBoxFromEmailOnErr.TextChanged += new System.EventHandler(this.textBoxFromEmailOnErr_TextChanged);
             // 
             // label32
             // 
@@ -1503,7 +1503,7 @@ namespace secSqlMng
             this.textBoxToEmailOnErr.Name = "textBoxToEmailOnErr";
             this.textBoxToEmailOnErr.Size = new System.Drawing.Size(341, 20);
             this.textBoxToEmailOnErr.TabIndex = 0;
-            this.textBoxToEmailOnErr.TextChanged += new System.EventHandler(this.textBox5_TextChanged);
+            this.textBoxToEmailOnErr.TextChanged += new System.EventHandler(this.textBoxToEmailOnErr_TextChanged);
             // 
             // toolStripSeparator2
             // 
