@@ -4,7 +4,7 @@ namespace secSqlMng
 {
     class clsSp
     {
-        private int spType;
+        private clsGlobal.spType spType;
         private string spName = String.Empty;
         private string spName2 = String.Empty;
         private string spName3 = String.Empty;
@@ -25,8 +25,8 @@ namespace secSqlMng
         /// </summary>
         public void init(clsGlobal.spType oType)
         {
-            spType = (int)oType;
-            switch ((clsGlobal.spType)spType)
+            spType = oType;
+            switch (spType)
             {
                 case clsGlobal.spType.spBackup:
                     spName = "spBackup";
